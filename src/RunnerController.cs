@@ -446,7 +446,7 @@ public class RunnerController : MonoBehaviour {
 		yield return new WaitForSeconds(skill.length);
 		Destroy(particles);
 		skill.inUse = false;
-		
+		skill.doubleCoins = false;
 	}
 	
 	IEnumerator Shield()
