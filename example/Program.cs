@@ -18,6 +18,8 @@ public static class Program {
 				Console.WriteLine("Error: " + (e.InnerException ?? e).Message);
 			}
 		}
+		// Unity writes PlayerPrefs to disk when the player quits.
+		PlayerPrefs.Save();
 	}
 }
 

@@ -291,6 +291,8 @@ public static class Scenes {
 			particleSpawn = Obj("ParticleSpawn", runner, true, 0, 1).transform,
 			coinCollider = detector
 		};
+		// Its animation ends with the DestroyEvent.Destroy event.
+		Label("Ready", gameUI, "Go!").gameObject.AddComponent<DestroyEvent>();
 		foreach (string method in new[] { "Jump", "Left", "Right", "Attack" }) {
 			Button(method, gameUI, runner);
 		}
@@ -301,7 +303,7 @@ public static class Scenes {
 			coin.AddComponent<BoxCollider>();
 		}
 		int z = 20;
-		foreach ((string name, int level) in new[] { ("Goblin", 0), ("Orc", 3), ("Troll", 5) }) {
+		foreach ((string name, int level) in new[] { ("Goblin", 1), ("Orc", 3), ("Troll", 5) }) {
 			Enemy enemy = Add<Enemy>(name);
 			enemy.transform.position = new Vector3(0, 0, z += 15);
 			enemy.gameObject.AddComponent<Animation>();

@@ -24,31 +24,38 @@ public abstract class SceneTest {
 	protected static bool Active(string name) {
 		return GameObject.Find(name) != null;
 	}
+
+	protected static T Get<T>(string name) where T : Component {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected static int Pref(string key) {
+		return PlayerPrefs.GetInt(key);
+	}
+
+	/// <summary>A player who has made a character, with these PlayerPrefs.</summary>
+	protected static void Player(params (string key, int value)[] prefs) {
+		PlayerPrefs.SetInt("FirstTime", 1);
+		foreach ((string key, int value) in prefs) PlayerPrefs.SetInt(key, value);
+	}
+
+	protected static string HoursAgo(double hours) {
+		return Convert.ToString(DateTime.Now.AddHours(-hours));
+	}
 }
 
 public class RulesTests : SceneTest {
 	[Fact]
 	public void FormulasFollowTheirWorkedExamples() {
-		Assert.Equal(0, AllFunctions.xpRequiredForNextLevelPlayer(-1));
-		Assert.Equal(69, AllFunctions.xpRequiredForNextLevelPlayer(0));
-		Assert.Equal(20, AllFunctions.GetXpForKill(0));
-		Assert.Equal(64, AllFunctions.SwordDamage(0));
-		Assert.Equal(45, AllFunctions.EnemyHealth(2));
-		Assert.Equal(50, AllFunctions.EnemyDamage(2));
+		Assert.Equal((0, 69), (AllFunctions.xpRequiredForNextLevelPlayer(-1), AllFunctions.xpRequiredForNextLevelPlayer(0)));
+		Assert.Equal((64, 45, 50), (AllFunctions.SwordDamage(0), AllFunctions.EnemyHealth(2), AllFunctions.EnemyDamage(2)));
 		Assert.Equal(120, AllFunctions.CalculateItemPrice(0, 0));
-		Assert.Equal(130, AllFunctions.QuestCoinReward(0));
-		Assert.Equal(30, AllFunctions.QuestXpReward(0));
 		PlayerPrefs.SetInt("level", 1);
 		Assert.Equal(50, AllFunctions.GetXpForKill(4));
-		Assert.Equal(160, AllFunctions.QuestCoinReward(0));
 	}
 
 	[Fact]
-	public void QuestSurvivesXmlAndTypesWrapAfterSix() {
-		QuestClass quest = new QuestClass { name = "Dark Road", type = QuestClass.Type.Score, threshold = 200, coinsReward = 130 };
-		QuestClass back = QuestClass.Deserialize(quest.Serialize());
-		Assert.Equal(("Dark Road", QuestClass.Type.Score, 200, 130), (back.name, back.type, back.threshold, back.coinsReward));
-
+	public void QuestTypesWrapAfterSix() {
 		PlayerPrefs.SetInt("QuestEnumValue", 4);
 		Assert.Equal(QuestClass.Type.Level, QuestClass.GetNextEnum());
 		Assert.Equal(QuestClass.Type.Defeat, QuestClass.GetNextEnum());

@@ -22,7 +22,10 @@ namespace UnityEngine {
 
 		internal static MethodInfo Method(Type type, string name) {
 			if (!methods.TryGetValue((type, name), out MethodInfo method)) {
-				method = type.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+				// Private methods of base classes count too, as in Unity.
+				for (Type t = type; method == null && t != null; t = t.BaseType) {
+					method = t.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				}
 				methods[(type, name)] = method;
 			}
 			return method;
