@@ -46,7 +46,7 @@ namespace UnityEngine {
 		public static int RandomRange(int min, int max) { return Range(min, max); }
 	}
 
-	public record struct Color(float r, float g, float b, float a = 1) {
+	public record struct Color(float r, float g, float b) {
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0); } }
 	}
