@@ -2,7 +2,6 @@
 // and feeds them typed input, one command a line, until the input ends.
 using System;
 using System.Globalization;
-using System.Linq;
 using UnityEngine;
 
 public static class Program {
