@@ -18,7 +18,7 @@ public abstract class SceneTest {
 	}
 
 	protected static string Text(string label) {
-		return GameObject.Find(label).GetComponent<UILabel>().text;
+		return Get<UILabel>(label).text;
 	}
 
 	protected static bool Active(string name) {

@@ -4,7 +4,7 @@ using Xunit;
 public class RunTests : SceneTest {
 	static RunnerController Runner { get { return Get<RunnerController>("Runner"); } }
 
-	static Vector3 Position { get { return GameObject.Find("Runner").transform.position; } }
+	static Vector3 Position { get { return Runner.transform.position; } }
 
 	/// <summary>A run with this skill's first tier in use, waited out until it is charged.</summary>
 	static void Charged(int skill) {

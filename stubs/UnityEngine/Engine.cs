@@ -60,7 +60,8 @@ namespace UnityEngine {
 				b.started = true;
 				Call(b, "Start");
 			}
-			foreach (MonoBehaviour b in live.Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy)) {
+			Func<MonoBehaviour, bool> running = b => b.started && b.enabled && b.gameObject.activeInHierarchy;
+			foreach (MonoBehaviour b in live.Where(running)) {
 				Call(b, "Update");
 			}
 			var due = routines.Where(r => r.wake <= Time.time).ToList();
@@ -69,7 +70,7 @@ namespace UnityEngine {
 			var ready = timers.Where(t => t.at <= Time.time).ToList();
 			timers.RemoveAll(t => t.at <= Time.time);
 			foreach (var t in ready) t.action();
-			foreach (MonoBehaviour b in live.Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy)) {
+			foreach (MonoBehaviour b in live.Where(running)) {
 				Call(b, "LateUpdate");
 			}
 			objects.RemoveAll(o => o.gone);
@@ -88,7 +89,8 @@ namespace UnityEngine {
 
 		/// <summary>Runs as many frames as fit in that much game time.</summary>
 		public static void Run(float seconds) {
-			for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Time.deltaTime)); i++) Frame();
+			int frames = Math.Max(1, (int)Math.Round(seconds / Time.deltaTime));
+			for (int i = 0; i < frames; i++) Frame();
 		}
 	}
 }
