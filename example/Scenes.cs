@@ -100,8 +100,7 @@ public static class Scenes {
 		GameObject map = Obj("Map", null, false);
 		EquipmentManager player = Model("Player");
 
-		UIViewport viewport = Add<UIViewport>("ModelCamera");
-		viewport.gameObject.AddComponent<Camera>();
+		UIViewport viewport = Cam("ModelCamera", false).gameObject.AddComponent<UIViewport>();
 		viewport.sourceCamera = uiCam;
 		viewport.topLeft = Obj("ViewTopLeft", menu, true, -0.5f, 0.5f).transform;
 		viewport.bottomRight = Obj("ViewBottomRight", menu, true, 0.5f, -0.5f).transform;
@@ -316,9 +315,7 @@ public static class Scenes {
 			enemy.deathParticles = Prefab("DeathParticles");
 		}
 
-		CameraFollow follow = Add<CameraFollow>("GameCamera");
-		follow.gameObject.AddComponent<Camera>();
-		follow.gameObject.tag = "MainCamera";
+		CameraFollow follow = Cam("GameCamera", true).gameObject.AddComponent<CameraFollow>();
 		follow.transform.position = new Vector3(0, 10, -20);
 		follow.pos = Obj("CameraTarget", runner, true, 0, 3, -6).transform;
 		follow.speed = 5;
