@@ -2,6 +2,7 @@
 // and feeds them typed input, one command a line, until the input ends.
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 public static class Program {
@@ -60,6 +61,16 @@ public static class Commands {
 				Console.WriteLine(label.name + ": " + label.text.Replace("\n", "").Replace("  ", " "));
 			}
 			return;
+		case "look":
+			Engine.Frame();
+			GameObject seen = Find(a[1]);
+			if (seen == null) return;
+			Transform t = seen.transform;
+			string children = string.Join(" ", UnityEngine.Object.FindObjectsOfType<Transform>().Where(c => c.parent == t).Select(c => c.name));
+			Camera cam = seen.GetComponent<Camera>();
+			Console.WriteLine(seen.name + " at " + Text(t.position.x, t.position.y, t.position.z) + (children.Length > 0 ? ", children: " + children : "")
+				+ (cam != null ? ", viewport " + Text(cam.rect.x, cam.rect.y, cam.rect.width, cam.rect.height) : ""));
+			return;
 		default:
 			Console.WriteLine("Unknown command: " + a[0]);
 			return;
@@ -69,6 +80,10 @@ public static class Commands {
 
 	static float Number(string text) {
 		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	static string Text(params float[] numbers) {
+		return "(" + string.Join(", ", numbers.Select(n => n.ToString("0.##", CultureInfo.InvariantCulture))) + ")";
 	}
 
 	static GameObject Find(string name) {

@@ -21,8 +21,9 @@ namespace UnityEngine {
 		static Dictionary<string, string> Prefs {
 			get {
 				if (prefs == null) {
+					// Where a key stands twice, the later line wins.
 					prefs = File.Exists(path) ? File.ReadAllLines(path).Where(l => l.Contains('='))
-						.ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1)) : new Dictionary<string, string>();
+						.GroupBy(l => l.Substring(0, l.IndexOf('='))).ToDictionary(g => g.Key, g => g.Last().Substring(g.Key.Length + 1)) : new Dictionary<string, string>();
 				}
 				return prefs;
 			}
