@@ -82,6 +82,7 @@ public class ChestManager : MonoBehaviour {
 			// = 60 - 20 = 40, shown as "1 min 40 s".
 			int min = chestAfterInGameMinutes - (oldC.Minutes)-1;
 			int sec = 60 - (oldC.Seconds);
+			if(sec == 60) { min++; sec = 0; }
 			ui.texts[0] = "Next in \n "+min + " min " +sec+" s";
 		}
 		
@@ -98,6 +99,7 @@ public class ChestManager : MonoBehaviour {
 			
 			int min = adsChestAfterInGameMinutes - (oldCAds.Minutes)-1;
 			int sec = 60 - (oldCAds.Seconds);
+			if(sec == 60) { min++; sec = 0; }
 			ui.texts[2] = "No Ads this time \n Check in "+min+" min "+sec+" s";
 		}
 	}

@@ -170,7 +170,11 @@ public class QuestMenuManager : MonoBehaviour {
 		ui.popup.SetActive(true);
 		// Replace before reloading so the slot shows the new quest while the popup is up.
 		CreateQuest(id);
-		LoadQuest(id);
+		// All three are reloaded so another quest that is already complete shows its alert again.
+		for(int i=0;i<3;i++)
+		{
+			LoadQuest(i);
+		}
 		Invoke("ClosePopup",1);
 	}
 	void ClosePopup()

@@ -360,6 +360,7 @@ public class RunnerController : MonoBehaviour {
 		animator.animation.CrossFade(skill.skills[2].anim, 0.2f);
 		if(skill.skills[2].particles != null)
 		{
+			Destroy(particles);
 			particles = Instantiate(skill.skills[2].particles, skill.particleSpawn.position, Quaternion.identity) as GameObject;
 			particles.transform.parent = transform;
 		}
@@ -388,9 +389,9 @@ public class RunnerController : MonoBehaviour {
 		charging = true;
 		invulnerable = true;
 		
-		// The dash animation plays twice at double speed with invulnerability. Each pass replaces
-		// the particles reference, so only the last instance is destroyed at the end.
-		for (int i = 0;i < 2;i++)
+		// The dash animation plays dashTimes times at double speed with invulnerability. Each
+		// pass's particles are destroyed when the pass ends.
+		for (int i = 0;i < skill.dashTimes;i++)
 		{
 			if(skill.skills[0].particles != null)
 			{
@@ -401,7 +402,7 @@ public class RunnerController : MonoBehaviour {
 			
 			animator.animation.CrossFade(skill.skills[0].anim, 0.2f);
 			yield return new WaitForSeconds(animator.animation[skill.skills[0].anim].length);
-			
+			Destroy(particles);
 		}
 		print("Dash for ended");
 		speed = startSpeed;
@@ -431,6 +432,7 @@ public class RunnerController : MonoBehaviour {
 		
 		if(skill.skills[1].particles != null)
 		{
+			Destroy(particles);
 			particles = Instantiate(skill.skills[1].particles, skill.particleSpawn.position, Quaternion.identity) as GameObject;
 			particles.transform.parent = transform;
 		}
@@ -465,6 +467,7 @@ public class RunnerController : MonoBehaviour {
 		
 		if(skill.skills[3].particles != null)
 		{
+			Destroy(particles);
 			particles = Instantiate(skill.skills[3].particles, skill.particleSpawn.position, Quaternion.identity) as GameObject;
 			particles.transform.parent = transform;
 			particles.transform.localPosition = Vector3.zero;
@@ -624,10 +627,12 @@ public class RunnerController : MonoBehaviour {
 		{
 			Move();
 		}
+#if UNITY_EDITOR
 		if (Input.GetKeyDown(KeyCode.L))
 		{
 		KilledEnemy(500);
 		}
+#endif
 	}
 	
 	IEnumerator MoveCheck()
@@ -798,10 +803,12 @@ public class RunnerController : MonoBehaviour {
 			
 			animator.animation.CrossFade(health.damageAnimName, 0.2f);
 			
-			startSpeed = speed;
+			// The speed before the hit is kept apart from startSpeed, which a skill in use holds. If
+			// that skill had stopped the runner and let it run again meanwhile, its speed stays.
+			float hitSpeed = speed;
 			speed = 3;
 			yield return new WaitForSeconds(health.damageAnimLenght*0.7f);
-			speed = startSpeed;
+			if(hitSpeed > 0 || speed == 3) speed = hitSpeed;
 			
 			animator.animation.CrossFade(animations.runAnim, 0.5f);
 			yield return new WaitForSeconds(1);

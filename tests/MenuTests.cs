@@ -45,7 +45,7 @@ public class MenuTests : SceneTest {
 		Run("click DoubleReward");
 		Assert.Equal((reward + " x2", 100 + 2 * reward), (Text("ChestReward"), Pref("coins")));
 		Run("wait 4");
-		Assert.StartsWith("Next in \n 2 min", Text("Chest0Label"));
+		Assert.Matches("^Next in \n [23] min", Text("Chest0Label"));
 		Assert.False(Active("ChestPopup"));
 
 		PlayerPrefs.SetInt("lvlChest", 1);

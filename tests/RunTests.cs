@@ -82,6 +82,9 @@ public class RunTests : SceneTest {
 		Assert.Equal("94/119", Text("Health"));
 		Run("wait 1.5", "click UseSkill");
 		Assert.Equal("119/119", Text("Health"));
+		Charged(4);
+		Run("click UseSkill", "wait 0.8", "hit Goblin Runner", "wait 1");
+		Assert.Equal(6, Runner.speed);
 
 		Charged(3);
 		Run("click UseSkill", "hit Orc Runner");
@@ -106,11 +109,6 @@ public class RunTests : SceneTest {
 		Assert.Equal("850 / 1230", Text("Xp"));
 		Run("load Game", "wait 0.1");
 		Assert.Equal(850, Pref("xp"));
-
-		PlayerPrefs.DeleteAll();
-		Player();
-		Run("load Game", "wait 0.1", "key L");
-		Assert.Equal((75, 1, 0), (Pref("xp"), Pref("level"), Pref("sp")));
 	}
 
 	[Fact]
