@@ -106,7 +106,7 @@ public class RunnerController : MonoBehaviour {
 	
 	private Transform tr;
 	
-	private int sn;
+	private int skillNow;
 	
 	public int xpTotal;
 	
@@ -127,8 +127,8 @@ public class RunnerController : MonoBehaviour {
 		bool ret = false;
 		for(int i = 0; i < skill.skills.Length; i++)
 		{
-			string id = 0 + "" + i + "skill";
-			if(PlayerPrefs.GetInt(id) == 1)
+			string key = 0 + "" + i + "skill";
+			if(PlayerPrefs.GetInt(key) == 1)
 			{
 				print("true");
 				ret = true;
@@ -164,7 +164,7 @@ public class RunnerController : MonoBehaviour {
 		health.healthLabel.text = health.healthNow + "/" + health.health;
 		// Float division keeps the bar fraction from truncating to 0. With a health of 0 the
 		// result is NaN.
-		health.healthFill.fillAmount = (health.healthNow*1.0f)/((health.health*1.0f));
+		health.healthFill.fillAmount = health.healthNow*1.0f/health.health;
 			
 		controller = GetComponent<CharacterController>();
 		
@@ -182,7 +182,7 @@ public class RunnerController : MonoBehaviour {
 		StartCoroutine(IncreaseSpeedTimer());
 		StartCoroutine(MoveCheck());
 		
-		sn = PlayerPrefs.GetInt("skillNow");
+		skillNow = PlayerPrefs.GetInt("skillNow");
 		
 		
 		// Counts the unlocked tiers of the selected skill, starting at -1. The result is -1 when
@@ -191,8 +191,8 @@ public class RunnerController : MonoBehaviour {
 		int skillLvl = -1;
 		for (int i = 0; i < 5;i++)
 		{
-			string id = i + "" + sn + "skill";
-			if(PlayerPrefs.GetInt(id) == 1)
+			string key = i + "" + skillNow + "skill";
+			if(PlayerPrefs.GetInt(key) == 1)
 			{
 				skillLvl++;	
 			}
@@ -202,7 +202,7 @@ public class RunnerController : MonoBehaviour {
 		
 		
 		
-		if(sn == 0)
+		if(skillNow == 0)
 		{
 			for (int i = 0; i < skill.skillTexture.Length; i++)
 			{
@@ -212,12 +212,10 @@ public class RunnerController : MonoBehaviour {
 	
 			// Dash count doubles per tier: tiers 0, 1, 2 and 3 give 1, 2, 4 and 8 dashes. The
 			// charge delay is then (20 - dashes) / 100, e.g. 0.18 s for 2 dashes.
-			float power = Mathf.Pow(2,skillLvl);
-			skill.dashTimes = (int)power;
-			int delay = 20-skill.dashTimes;
-			skill.delay = delay/100.0f;
+			skill.dashTimes = (int)Mathf.Pow(2,skillLvl);
+			skill.delay = (20-skill.dashTimes)/100.0f;
 		}
-		if(sn == 1)
+		if(skillNow == 1)
 		{
 			for (int i = 0; i < skill.skillTexture.Length; i++)
 			{
@@ -228,7 +226,7 @@ public class RunnerController : MonoBehaviour {
 			skill.length = 4 + skillLvl*2;
 			skill.delay = GetDelay(skillLvl);
 		}
-		if (sn == 2)
+		if (skillNow == 2)
 		{
 			for (int i = 0; i < skill.skillTexture.Length; i++)
 			{
@@ -238,7 +236,7 @@ public class RunnerController : MonoBehaviour {
 			skill.length = 4 + skillLvl*2;
 			skill.delay = GetDelay(skillLvl);
 		}
-		if (sn == 3)
+		if (skillNow == 3)
 		{
 			for (int i = 0; i < skill.skillTexture.Length; i++)
 			{
@@ -249,15 +247,13 @@ public class RunnerController : MonoBehaviour {
 			skill.length = 3 + skillLvl;
 			skill.delay = GetDelay(skillLvl);
 		}
-		if(sn == 4)
+		if(skillNow == 4)
 		{
 			for (int i = 0; i < skill.skillTexture.Length; i++)
 			{
 				skill.skillTexture[i].mainTexture = skill.skills[4].texture;
 			}
 			skillType = SkillType.Heal;
-			float f = 0;
-			float power = 0;
 			// Tier 0 heals a flat 50. Higher tiers heal a share of max health, truncated. With 200
 			// max health, tier 2 gives (int)(200 * 0.22) = 44. Any other skillLvl leaves healPower
 			// and delay unchanged.
@@ -268,21 +264,15 @@ public class RunnerController : MonoBehaviour {
 					skill.delay = 0.2f;
 				break;
 				case 1:
-					f = 0.15f;
-					power = health.health * f;
-					skill.healPower = (int)power;
+					skill.healPower = (int)(health.health * 0.15f);
 					skill.delay = 0.18f;
 				break;
 				case 2:
-					f = 0.22f;
-					power = health.health * f;
-					skill.healPower = (int)power;
+					skill.healPower = (int)(health.health * 0.22f);
 					skill.delay = 0.16f;
 				break;
 				case 3:
-					f = 0.3f;
-					power = health.health * f;
-					skill.healPower = (int)power;
+					skill.healPower = (int)(health.health * 0.3f);
 					skill.delay = 0.14f;
 				break;
 			}
@@ -335,7 +325,7 @@ public class RunnerController : MonoBehaviour {
 		// Clamps the healed value to max health so the bar never passes full.
 		if(health.healthNow >= health.health) health.healthNow = health.health;
 		health.healthLabel.text = health.healthNow + "/" + health.health;
-		health.healthFill.fillAmount = health.healthNow*1.0f/(health.health*1.0f);
+		health.healthFill.fillAmount = health.healthNow*1.0f/health.health;
 	    
 		yield return new WaitForSeconds(animator.animation[skill.skills[4].anim].length);
 		speed = startSpeed;
@@ -508,13 +498,13 @@ public class RunnerController : MonoBehaviour {
 			if(skillType == SkillType.Shield) StartCoroutine(Shield());
 			if(skillType == SkillType.Heal) StartCoroutine(Heal());
 			
-			if(MusicAndSoundPlayer.instance != null)MusicAndSoundPlayer.instance.SkillSound(sn);
+			if(MusicAndSoundPlayer.instance != null)MusicAndSoundPlayer.instance.SkillSound(skillNow);
 		}
 	}
 	
 	public void KilledEnemy(int xp)
 	{
-		int xpP = PlayerPrefs.GetInt("xp");
+		int xpNow = PlayerPrefs.GetInt("xp");
 		
 		if(level.xpParticles != null && xp > 0)
 		{
@@ -531,11 +521,11 @@ public class RunnerController : MonoBehaviour {
 		}
 		
 		xpTotal += xp;
-		xpP += xp;
-		print("Got XP :  " + xp + "Now we have xp: " + xpP + " For next level we need : " +AllFunctions.xpRequiredForNextLevelPlayer(level.lvl) );
+		xpNow += xp;
+		print("Got XP :  " + xp + "Now we have xp: " + xpNow + " For next level we need : " +AllFunctions.xpRequiredForNextLevelPlayer(level.lvl) );
 		// Only one level-up is handled per call. From level 4 on, each level-up also awards one
 		// skill point.
-		if(xpP > AllFunctions.xpRequiredForNextLevelPlayer(level.lvl))
+		if(xpNow > AllFunctions.xpRequiredForNextLevelPlayer(level.lvl))
 		{
 			level.lvl++;
 			
@@ -558,16 +548,15 @@ public class RunnerController : MonoBehaviour {
 			print("LevelUp");
 		}
 		
-		PlayerPrefs.SetInt("xp", xpP);
+		PlayerPrefs.SetInt("xp", xpNow);
 		// The bar shows progress between the previous and the current threshold. For example,
 		// thresholds 100 and 250 with 160 XP give (160 - 100) / 150 = 0.4.
-		float off = (xpP*1.0f - (AllFunctions.xpRequiredForNextLevelPlayer(level.lvl-1))*1.0f);
-		float off2 = (AllFunctions.xpRequiredForNextLevelPlayer(level.lvl)*1.0f - (AllFunctions.xpRequiredForNextLevelPlayer(level.lvl-1))*1.0f);
-		float fill = (float)off/(float)off2;
-		level.xpFill.fillAmount = fill;
+		float progress = xpNow - AllFunctions.xpRequiredForNextLevelPlayer(level.lvl-1);
+		float levelRange = AllFunctions.xpRequiredForNextLevelPlayer(level.lvl) - AllFunctions.xpRequiredForNextLevelPlayer(level.lvl-1);
+		level.xpFill.fillAmount = progress/levelRange;
 		if(level.xpLabel != null)
 		{
-			level.xpLabel.text = xpP + " / " + AllFunctions.xpRequiredForNextLevelPlayer(level.lvl);
+			level.xpLabel.text = xpNow + " / " + AllFunctions.xpRequiredForNextLevelPlayer(level.lvl);
 		}
 	}
 	
@@ -723,9 +712,9 @@ public class RunnerController : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator PlayRunAnim(float lenght)
+	IEnumerator PlayRunAnim(float length)
 	{
-		yield return new WaitForSeconds(lenght);
+		yield return new WaitForSeconds(length);
 		animator.animation.Play(animations.runAnim, PlayMode.StopAll);
 	}
 	
@@ -772,9 +761,7 @@ public class RunnerController : MonoBehaviour {
 			{
 				// Non-enemy hits deal half of max health plus 10, truncated. At 100 max health
 				// that is 60, so two such hits kill.
-				float f1 = (health.health*1.0f)*0.5f + 10;
-				int damageF = (int)f1;
-				health.healthNow -= damageF;
+				health.healthNow -= (int)(health.health*0.5f + 10);
 			}
 			
 			if(health.healthNow <= 0)
@@ -783,7 +770,7 @@ public class RunnerController : MonoBehaviour {
 			}
 			
 			health.healthLabel.text = health.healthNow + "/" + health.health;
-			health.healthFill.fillAmount = health.healthNow*1.0f/(health.health*1.0f);
+			health.healthFill.fillAmount = health.healthNow*1.0f/health.health;
 			
 			StartCoroutine(DamageAnim());
 		}
