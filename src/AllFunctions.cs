@@ -8,7 +8,7 @@ public class AllFunctions : MonoBehaviour {
 		float xpRequired = 0;
 		// Negative levels need 0 XP; level 0 needs 0.8^1.6 * 100, truncated to 69.
 		if(lvl >= 0)
-			xpRequired = Mathf.Pow(lvl * 1f + 0.8f, 1.6f) * 100;
+			xpRequired = Mathf.Pow(lvl + 0.8f, 1.6f) * 100;
 		return (int)xpRequired;
 	}
 	static public int PlayerHealth(){
@@ -24,16 +24,15 @@ public class AllFunctions : MonoBehaviour {
 		int mylvl = PlayerPrefs.GetInt("level");
 		// Equal levels give 20 XP; an enemy at level 4 against player level 1 gives 5 / 2 * 20 =
 		// 50.
-		float xpgot = (enemylevel * 1f + 1f) / (mylvl + 1f) * 1f * 20;
+		float xpgot = (enemylevel + 1f) / (mylvl + 1f) * 20;
 		Debug.Log("XP : " + xpgot);
-		int ret = (int)xpgot;
-		return ret;
+		return (int)xpgot;
 	}
 	static public int RewardedAdReward(){
 
 		int mylvl = PlayerPrefs.GetInt("level");
 		// Level 5 gives 2^2 * 100 = 400; level 0 gives about 224.
-		float xpgot = Mathf.Pow(2,1f + (mylvl * 1f + 1f) / 6) * 100;
+		float xpgot = Mathf.Pow(2,1f + (mylvl + 1f) / 6) * 100;
 		int ret = (int)xpgot;
 		Debug.Log("Reward: " + ret);
 		return ret;
@@ -41,21 +40,16 @@ public class AllFunctions : MonoBehaviour {
 
 	//Sword
 	static public int SwordDamage(int swordId){
-        int damage = 0;
         // Sword 0 deals 2^1.7 * 20, truncated to 64.
-        float damf = Mathf.Pow(swordId * 1f + 2f, 1.7f) * 20;
-        damage = (int)damf;
-		return damage;
+        return (int)(Mathf.Pow(swordId + 2f, 1.7f) * 20);
 	}
 
 	//Enemy
 	static public int EnemyHealth(int level){
-        int damage = (level + 1)* 15;
-		return damage;
+        return (level + 1)* 15;
 	}
 	static public int EnemyDamage(int level){
-		int damage = level * 25;
-		return damage;
+		return level * 25;
 	}
 
     //Quest
@@ -74,20 +68,17 @@ public class AllFunctions : MonoBehaviour {
     //Chest
     static public float CoinChance ()
     {
-        float chestCoinChance = 0.5f;
-        return chestCoinChance;
+        return 0.5f;
     }
     static public float EnemyObstacleChance()
     {
-        float EnemyObstacleChance = 0.5f;
-        return EnemyObstacleChance;
+        return 0.5f;
     }
     static public int ChestReward(int chestID)
     {
-        int reward = 0;
         // The int overload excludes the maximum, so chest 0 rolls 2..14 before the level
         // multiplier.
-        reward = Random.RandomRange((chestID + 1) * 2, (chestID + 1) * 15);
+        int reward = Random.RandomRange((chestID + 1) * 2, (chestID + 1) * 15);
         reward *= (PlayerPrefs.GetInt("level") + 1);
 
         // Kept so DoubleReward pays the same amount once; DoubleReward then resets it to 0.
@@ -102,18 +93,16 @@ public class AllFunctions : MonoBehaviour {
     }
     static public void AddCoins(int value)
     {
-        int lastCoinValue = PlayerPrefs.GetInt("coins");
-        lastCoinValue += value;
-        Coins = lastCoinValue;
+        Coins = PlayerPrefs.GetInt("coins") + value;
     }
 
     //Shop
     static public int CalculateItemPrice(int id, int lvl){
 		
 		// id 0 at lvl 0 costs 2^1 * 60 = 120; the exponent grows by 0.8 per level.
-		float f = Mathf.Pow(2 + lvl / 9.0f + id / 9.0f,1 + id * 1.0f / 3 + lvl * 0.8f) * 60;
-		Debug.Log("Price F " + f);
-		int ret = (int)f;
+		float price = Mathf.Pow(2 + lvl / 9.0f + id / 9.0f,1 + id / 3.0f + lvl * 0.8f) * 60;
+		Debug.Log("Price F " + price);
+		int ret = (int)price;
 		Debug.Log("Price " + ret);
 
 		return ret;
