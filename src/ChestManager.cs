@@ -58,8 +58,8 @@ public class ChestManager : MonoBehaviour {
 		}
 		else {
 			available[1] = false;
-			int levelIs = manager.level+2;
-			ui.texts[1] = "Next available \n on level "+levelIs+".";
+			int nextLevel = manager.level+2;
+			ui.texts[1] = "Next available \n on level "+nextLevel+".";
 		}
 		
 		// Reads the date strings that AdsCallback writes with Convert.ToString, so both sides use
@@ -69,10 +69,10 @@ public class ChestManager : MonoBehaviour {
 		nowDateSimple = DateTime.Now;
 		nowDateAds = DateTime.Now;
 		
-		TimeSpan oldC = nowDateSimple.Subtract(startDateSimple);
-		TimeSpan oldCAds = nowDateAds.Subtract(startDateAds);
+		TimeSpan elapsedSimple = nowDateSimple.Subtract(startDateSimple);
+		TimeSpan elapsedAds = nowDateAds.Subtract(startDateAds);
 		
-		if(oldC.TotalMinutes > chestAfterInGameMinutes) {
+		if(elapsedSimple.TotalMinutes > chestAfterInGameMinutes) {
 			available[0] = true;
 		}
 		else {
@@ -80,13 +80,13 @@ public class ChestManager : MonoBehaviour {
 
 			// Example: a 3 minute timer with 1 min 20 s elapsed gives min = 3 - 1 - 1 = 1 and sec
 			// = 60 - 20 = 40, shown as "1 min 40 s".
-			int min = chestAfterInGameMinutes - (oldC.Minutes)-1;
-			int sec = 60 - (oldC.Seconds);
+			int min = chestAfterInGameMinutes - (elapsedSimple.Minutes)-1;
+			int sec = 60 - (elapsedSimple.Seconds);
 			if(sec == 60) { min++; sec = 0; }
 			ui.texts[0] = "Next in \n "+min + " min " +sec+" s";
 		}
 		
-		if(oldCAds.TotalMinutes > adsChestAfterInGameMinutes) {
+		if(elapsedAds.TotalMinutes > adsChestAfterInGameMinutes) {
 			if(Heyzap.HZIncentivizedAd.IsAvailable()) {
 				available[2] = true;
 			}
@@ -97,8 +97,8 @@ public class ChestManager : MonoBehaviour {
 		else {
 			available[2] = false;
 			
-			int min = adsChestAfterInGameMinutes - (oldCAds.Minutes)-1;
-			int sec = 60 - (oldCAds.Seconds);
+			int min = adsChestAfterInGameMinutes - (elapsedAds.Minutes)-1;
+			int sec = 60 - (elapsedAds.Seconds);
 			if(sec == 60) { min++; sec = 0; }
 			ui.texts[2] = "No Ads this time \n Check in "+min+" min "+sec+" s";
 		}

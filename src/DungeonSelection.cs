@@ -122,8 +122,8 @@ public class DungeonSelection : MonoBehaviour {
 		ui.name.text = maps [id].name;
 		// Compared against level + 1. Example: level 2 becomes 3, which opens a map whose
 		// threshold is 3.
-		int leveluu = menuManager.level+1;
-		if(maps [id].levelThreshold > leveluu) {
+		int level = menuManager.level+1;
+		if(maps [id].levelThreshold > level) {
 			ui.level.text = "You need to reach level "+maps [id].levelThreshold+" to enter.";
 			ui.levelObj.SetActive(true);
 			ui.enterButton.SetActive(false);

@@ -38,9 +38,8 @@ public class QuestClass {
 
 	public static Type GetRandomEnum()
 	{
-		System.Array A = System.Enum.GetValues(typeof(Type));
-		Type V = (Type)A.GetValue(UnityEngine.Random.Range(0,A.Length));
-		return V;
+		System.Array values = System.Enum.GetValues(typeof(Type));
+		return (Type)values.GetValue(UnityEngine.Random.Range(0,values.Length));
 		
 	}
 
@@ -57,10 +56,10 @@ public class QuestClass {
 		{
 			savedEnum = 0;
 		}
-		System.Array A = System.Enum.GetValues(typeof(Type));
-		Type V = (Type)A.GetValue(savedEnum);
+		System.Array values = System.Enum.GetValues(typeof(Type));
+		Type next = (Type)values.GetValue(savedEnum);
 		PlayerPrefs.SetInt("QuestEnumValue",savedEnum);
-		return V;
+		return next;
 
 	}
 }

@@ -53,7 +53,6 @@ public class QuestMenuManager : MonoBehaviour {
 	/// </summary>
 	public string ReturnName(QuestClass.Type type)
 	{
-		string result = string.Empty;
 		string firstPart = string.Empty;
 		string secondPart = string.Empty;
 
@@ -107,8 +106,7 @@ public class QuestMenuManager : MonoBehaviour {
 			}
 			break;
 		}
-		result = firstPart + " " + secondPart;
-		return result;
+		return firstPart + " " + secondPart;
 	}	
 	void Start () 
 	{
@@ -383,8 +381,7 @@ public class QuestMenuManager : MonoBehaviour {
 		
 		// Named after the switch, while the other slots' names are still in quests, so words are
 		// not repeated across the board.
-		string name = ReturnName(tempClass.type);
-		tempClass.name = name;
+		tempClass.name = ReturnName(tempClass.type);
 		tempClass.objective = description;
 
 		string savedName = "Quest" + id + "Num";

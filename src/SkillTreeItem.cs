@@ -96,8 +96,8 @@ public class SkillTreeItem : MonoBehaviour {
 		
 			// The key format is id, then skill index, then "skill", which matches the keys
 			// RunnerController reads.
-			string id = this.id + "" + skill + "skill";
-			if(PlayerPrefs.GetInt(id) == 1)
+			string key = id + "" + skill + "skill";
+			if(PlayerPrefs.GetInt(key) == 1)
 			{
 				unloc = true;
 			}
