@@ -26,7 +26,7 @@ public class Enemy : MonoBehaviour {
 			RunnerController player = other.GetComponent<RunnerController>();
 			// Only a charging player can harm the enemy. Otherwise the enemy hits the player.
 			if(!player.charging) {
-				other.GetComponent<RunnerController>().Hit(damage, true);
+				player.Hit(damage, true);
 				gameObject.animation.CrossFade (attackAnim, 0.2f);
 			}
 			else {
