@@ -7,6 +7,11 @@ using Xunit;
 public class MenuTests : SceneTest {
 	[Fact]
 	public void CharacterCreationSavesTheCharacterAndStartsTheTutorial() {
+		// A new player who keeps the character shown and continues at once.
+		Run("load Menu", "click Continue");
+		Assert.Equal((0, 0), (Pref("hairStyle"), Pref("face")));
+
+		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt("eq3", 3);
 		PlayerPrefs.SetInt("coins", 10);
 		Run("load Menu", "wait 0.1");

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop, for the host (the example and the tests): Awake, then Start,
 // then Update, coroutines, Invoke, delayed Destroy and LateUpdate, frame by frame on a simulated
-// clock, and the scene change that Application.LoadLevel asks for.
+// clock, and the scene change that Application.LoadLevel asks for, with the new scene's first frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,6 +84,8 @@ namespace UnityEngine {
 				routines.Clear();
 				timers.Clear();
 				buildScene(level);
+				// As in Unity, the loaded scene runs its Awake and Start before any input reaches it.
+				Frame();
 			}
 		}
 
