@@ -53,7 +53,6 @@ public static class Commands {
 			return;
 		case "load":
 			Application.LoadLevel(a[1]);
-			Engine.Frame();
 			break;
 		case "show":
 			Engine.Frame();
